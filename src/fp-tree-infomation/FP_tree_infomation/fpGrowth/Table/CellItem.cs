@@ -174,6 +174,8 @@ namespace fpTree
         }
     }
 
+    public delegate void CellItemSelectedHandler(object sender, CellItemSelectedArgs e);
+
     public class CellItemSelectedArgs : EventArgs
     {
         public CellItemSelectedArgs(CellItem selected) { Selected = selected; }

@@ -269,6 +269,8 @@ namespace fpTree
         #endregion
     }
 
+    public delegate void RowItemSelectedHandler(object sender, RowItemSelectedArgs e);
+
     public class RowItemSelectedArgs : EventArgs
     {
         public RowItemSelectedArgs(RowItem selected) { Selected = selected; }

@@ -13,14 +13,14 @@ namespace fpTree.Tests
         /// </summary>
         private class TestTreeShow : TreeShow
         {
-            public void Click(int x, int y)
+            public void ClickAt(int x, int y)
             {
                 var e = new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
                 OnMouseDown(e);
                 OnMouseUp(e);
             }
 
-            public Bitmap Paint()
+            public Bitmap PaintToBitmap()
             {
                 var bitmap = new Bitmap(ClientSize.Width, ClientSize.Height);
                 using (var g = Graphics.FromImage(bitmap))
@@ -35,7 +35,7 @@ namespace fpTree.Tests
             /// </summary>
             public int TreePixels(Func<Color, bool> match)
             {
-                using (var bitmap = Paint())
+                using (var bitmap = PaintToBitmap())
                 {
                     var count = 0;
                     for (var x = 240; x < bitmap.Width; x += 2)
@@ -77,15 +77,15 @@ namespace fpTree.Tests
                 Assert.Equal(0, form.TreePixels(Pink));
 
                 //头表第5行 I5
-                form.Click(57, 167);
+                form.ClickAt(57, 167);
                 Assert.True(form.TreePixels(GreenYellow) > 0);
 
                 //事务表第8行 T8
-                form.Click(100, 517);
+                form.ClickAt(100, 517);
                 Assert.True(form.TreePixels(Pink) > 0);
 
-                form.Click(100, 517);
-                form.Click(57, 167);
+                form.ClickAt(100, 517);
+                form.ClickAt(57, 167);
                 Assert.Equal(0, form.TreePixels(Pink));
                 Assert.Equal(0, form.TreePixels(GreenYellow));
             }
@@ -96,24 +96,24 @@ namespace fpTree.Tests
         {
             using (var form = new TestTreeShow())
             {
-                using (var bitmap = form.Paint())
+                using (var bitmap = form.PaintToBitmap())
                 {
                     Assert.NotEqual(Color.White.ToArgb(), bitmap.GetPixel(5, 137).ToArgb());
                 }
                 Assert.True(form.TreePixels(LightBlue) > 0);
 
-                form.Click(1140, 52);
+                form.ClickAt(1140, 52);
                 Assert.Equal(0, form.TreePixels(LightBlue));
 
                 form.Controls.OfType<NumericUpDown>().Single().Value = 3;
-                using (var bitmap = form.Paint())
+                using (var bitmap = form.PaintToBitmap())
                 {
                     //I4 一行已被剪去
                     Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(5, 137).ToArgb());
                 }
                 Assert.Equal(0, form.TreePixels(LightBlue));
 
-                form.Click(1140, 52);
+                form.ClickAt(1140, 52);
                 Assert.True(form.TreePixels(LightBlue) > 0);
             }
         }

@@ -162,16 +162,16 @@ namespace fpTree
                     value2 = Parent.Top - Location.Y;
                     break;
                 case AnchorStyles.RightTop:
-                     value1 = Parent.Right - Location.X;
+                     value1 = Parent.Width - Location.X;
                      value2 = Parent.Top - Location.Y;
                     break;
                 case AnchorStyles.LeftBottom:
                     value1 = Parent.Left-Location.X;
-                    value2 = Parent.Bottom-Location.Y;
+                    value2 = Parent.Height-Location.Y;
                     break;
                 case AnchorStyles.RightBottom:
-                    value1 = Parent.Right-Location.X;
-                    value2 = Parent.Bottom-Location.Y;
+                    value1 = Parent.Width-Location.X;
+                    value2 = Parent.Height-Location.Y;
                     break;
                
             }

@@ -218,7 +218,7 @@ namespace fpTree
         {
                 item.Index=Columns.Count;
                 item.Table = this;
-                item.Location=new Point(leftWidth,Location.Y+1);
+                item.Location=new Point(Location.X+leftWidth,Location.Y+1);
                 item.Height = ColumnHeight;
                 item.SetParent(Parent);
                 Columns.Add(item);

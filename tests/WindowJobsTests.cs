@@ -119,6 +119,18 @@ namespace fpTree.Tests
             Click(table, 57, 47);
             Assert.Equal(2, raised);
             Assert.Null(selected);
+
+            //不在X为0处的表，列和单元格随表右移
+            var right = new Table(new Point(300, 0), new Size(227, 250));
+            canvas.AddItem(right);
+            right.AddColumn(new ColumnItem("项", 110));
+            var rightRow = new RowItem();
+            rightRow.AddCellItem(new CellItem("I5"));
+            right.AddRow(rightRow);
+            right.IsCanSelectedCell = true;
+            right.CellItemSelected += (sender, e) => selected = e.Selected;
+            Click(right, 357, 47);
+            Assert.Same(rightRow.Cells[0], selected);
         }
 
         [Fact]
@@ -140,6 +152,15 @@ namespace fpTree.Tests
 
             parent.Width = 500;
             Assert.Equal(x - 10 + 100, button.Rect.X);
+
+            //父控件不在原点时，按钮的位置不随父控件的位置偏移
+            var placed = new ModelCanvas(new Control { Location = new Point(100, 50), Size = new Size(400, 300) });
+            var right = new ButtonItem(AnchorStyles.RightTop, new Point(300, 40));
+            var bottom = new ButtonItem(AnchorStyles.LeftBottom, new Point(10, 250));
+            placed.AddItem(right);
+            placed.AddItem(bottom);
+            Assert.Equal(297, right.Rect.X);
+            Assert.Equal(247, bottom.Rect.Y);
         }
     }
 }

@@ -94,16 +94,26 @@ namespace fpTree.Tests
             Assert.Equal(new PointF(siblingStart.X + 10, siblingStart.Y - 10), sibling.ItemCenter);
         }
 
+        /// <summary>
+        /// 在画布上X处加一个只有I5一格的头表
+        /// </summary>
+        private static Table AddHeadTable(ModelCanvas canvas, int x, out CellItem cell)
+        {
+            var table = new Table(new Point(x, 0), new Size(227, 250));
+            canvas.AddItem(table);
+            table.AddColumn(new ColumnItem("项", 110));
+            var row = new RowItem();
+            cell = new CellItem("I5");
+            row.AddCellItem(cell);
+            table.AddRow(row);
+            return table;
+        }
+
         [Fact]
         public void HeadCell_IsSelectedByAClickOnlyOnceCellsAreSelectable()
         {
             var canvas = new ModelCanvas(new Control { Size = new Size(400, 400) });
-            var table = new Table(new Point(0, 0), new Size(227, 250));
-            canvas.AddItem(table);
-            table.AddColumn(new ColumnItem("项", 110));
-            var row = new RowItem();
-            row.AddCellItem(new CellItem("I5"));
-            table.AddRow(row);
+            var table = AddHeadTable(canvas, 0, out var cell);
             CellItem selected = null;
             var raised = 0;
             table.CellItemSelected += (sender, e) => { raised++; selected = e.Selected; };
@@ -114,23 +124,18 @@ namespace fpTree.Tests
             table.IsCanSelectedCell = true;
             Click(table, 57, 47);
             Assert.Equal(1, raised);
-            Assert.Same(row.Cells[0], selected);
+            Assert.Same(cell, selected);
 
             Click(table, 57, 47);
             Assert.Equal(2, raised);
             Assert.Null(selected);
 
             //不在X为0处的表，列和单元格随表右移
-            var right = new Table(new Point(300, 0), new Size(227, 250));
-            canvas.AddItem(right);
-            right.AddColumn(new ColumnItem("项", 110));
-            var rightRow = new RowItem();
-            rightRow.AddCellItem(new CellItem("I5"));
-            right.AddRow(rightRow);
+            var right = AddHeadTable(canvas, 300, out var rightCell);
             right.IsCanSelectedCell = true;
             right.CellItemSelected += (sender, e) => selected = e.Selected;
             Click(right, 357, 47);
-            Assert.Same(rightRow.Cells[0], selected);
+            Assert.Same(rightCell, selected);
         }
 
         [Fact]

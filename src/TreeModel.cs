@@ -44,11 +44,11 @@ namespace fpTree {
                 {
                      SetCursor(Cursors.SizeAll);
                 }
-                else if (!IsDragModel)
+                else if (!IsDragMode)
                 {
                     SetCursor(Cursors.Default);
                 }
-                if (!IsDragModel && Model != null)
+                if (!IsDragMode && Model != null)
                 {
                     Model.OnMouseMove(e);
                 }

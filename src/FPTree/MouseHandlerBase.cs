@@ -67,7 +67,7 @@ namespace fpTree
         /// </summary>
         public virtual void ResetMouseState()
         {
-            IsDragModel = false;
+            IsDragMode = false;
             IsMouseDown = false;
             IsMouseHover = false;
         }
@@ -75,7 +75,7 @@ namespace fpTree
         /// <summary>
         /// 是否处于拖动模式（左键按下移动的时候）
         /// </summary>
-        public bool IsDragModel;
+        public bool IsDragMode;
 
         /// <summary>
         /// 是否鼠标左键按下
@@ -132,12 +132,12 @@ namespace fpTree
             {
                 SetCursor(IsMouseHover ? Cursors.SizeAll : Cursors.Default);
                 SetOffset(MovePoint.X - MoveDownPoint.X, MovePoint.Y - MoveDownPoint.Y);
-                IsDragModel = true;
+                IsDragMode = true;
                 MoveDownPoint = MovePoint;
             }
             else
             {
-                IsDragModel = false;
+                IsDragMode = false;
             }
         }
 
@@ -152,7 +152,7 @@ namespace fpTree
                 if (IsVisible(e.Location))
                 {
                     IsMouseDown = true;
-                    IsDragModel = false;
+                    IsDragMode = false;
                     DownPoint = e.Location;
                     MoveDownPoint = e.Location;
                 }
@@ -185,7 +185,7 @@ namespace fpTree
                 }
                 IsMouseDown = false;
                 IsMouseHover = false;
-                IsDragModel = false;
+                IsDragMode = false;
             }
         }
 

@@ -175,12 +175,12 @@ namespace fpTree
                     break;
                
             }
-            RestRegionSize();
+            ResetRegionSize();
             Invalidate();
         }
 
 
-        public void RestRegionSize()
+        public void ResetRegionSize()
         {
            
             if (Parent!=null)

@@ -15,7 +15,7 @@ namespace fpTree
         /// <summary>
         /// 控件大小改变后重新计算区域
         /// </summary>
-        void RestRegionSize();
+        void ResetRegionSize();
 
         void OnMouseMove(MouseEventArgs e);
 

@@ -34,7 +34,7 @@ namespace fpTree
         {
             for (var i = 0; i < Items.Count; i++) {
                 var item = Items[i];
-                item.RestRegionSize();
+                item.ResetRegionSize();
             }
         }
 

@@ -95,11 +95,11 @@ namespace fpTree
         public void SetParent(Control parent)
         {
             Parent = parent;
-            RestRegionSize();
+            ResetRegionSize();
             Invalidate();
         }
 
-        public void RestRegionSize()
+        public void ResetRegionSize()
         {
             if (Parent!=null)
             {

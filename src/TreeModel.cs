@@ -94,7 +94,7 @@ namespace fpTree {
             Invalidate();
         }
 
-        public void RestRegionSize()
+        public void ResetRegionSize()
         {
             if (Parent!=null)
             {
@@ -121,7 +121,7 @@ namespace fpTree {
         public void SetParent(Control parent)
         {
             Parent = parent;
-            RestRegionSize();
+            ResetRegionSize();
             Invalidate();
         }
 

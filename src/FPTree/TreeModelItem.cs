@@ -45,7 +45,7 @@ namespace fpTree
             Node = node;
         }
 
-        public LevelStatsItem LeveItem { get; set; }
+        public LevelStatsItem LevelItem { get; set; }
 
         public PointF Location { get; set; }
 
@@ -84,9 +84,9 @@ namespace fpTree
             {
                 if (_left == null)
                 {
-                    if (Index > 0 && LeveItem != null)
+                    if (Index > 0 && LevelItem != null)
                     {
-                        _left = LeveItem.LevelModels[Index - 1];
+                        _left = LevelItem.LevelModels[Index - 1];
                     }
                     else
                     {
@@ -103,9 +103,9 @@ namespace fpTree
             {
                 if (_right == null)
                 {
-                    if (LeveItem != null && Index < LeveItem.LevelModels.Count - 1)
+                    if (LevelItem != null && Index < LevelItem.LevelModels.Count - 1)
                     {
-                        _right = LeveItem.LevelModels[Index + 1];
+                        _right = LevelItem.LevelModels[Index + 1];
                     }
                     else
                     {
@@ -391,17 +391,17 @@ namespace fpTree
             }
         }
 
-        public void SetLevel(LevelStatsItem leveItem)
+        public void SetLevel(LevelStatsItem levelItem)
         {
-            if (leveItem == null)
+            if (levelItem == null)
             {
                 Level = 0;
             }
             else
             {
-                Index = leveItem.GetNodeIndex(Node);
-                LeveItem = leveItem;
-                Level = LeveItem.Level;
+                Index = levelItem.GetNodeIndex(Node);
+                LevelItem = levelItem;
+                Level = LevelItem.Level;
             }
             CalculateItemCenter();
         }

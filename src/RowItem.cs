@@ -91,7 +91,7 @@ namespace fpTree
             Cells.Add(item);
         }
 
-        private void item_CellItemSelected(object sneder, CellItemSelectedArgs e)
+        private void item_CellItemSelected(object sender, CellItemSelectedArgs e)
         {
             if (IsCanSelectedCell)
             {
@@ -101,7 +101,7 @@ namespace fpTree
                     item.SetUnSelected(SelectedItem);
                 }
                 Invalidate();
-                OnCellItemSelected(sneder, e);
+                OnCellItemSelected(sender, e);
             }
         }
 

@@ -217,7 +217,7 @@ namespace fpTree {
             }
         }
 
-        void Model_MouseSelected(object sneder, TreeModelSelectedArgs e)
+        void Model_MouseSelected(object sender, TreeModelSelectedArgs e)
         {
             SelectedModel = e.Selected;
             if (Model!=null)

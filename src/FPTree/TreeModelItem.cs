@@ -261,9 +261,9 @@ namespace fpTree
             Items.Add(item);
         }
 
-        private void item_OnTreeModelSelected(object sneder, TreeModelSelectedArgs e)
+        private void item_OnTreeModelSelected(object sender, TreeModelSelectedArgs e)
         {
-            OnTreeModelSelected(sneder, e);
+            OnTreeModelSelected(sender, e);
         }
 
         /// <summary>

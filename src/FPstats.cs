@@ -248,19 +248,19 @@ namespace fpTree
         {
             TableHead = head;
             HeadTreeItem item = TableHead.first;
-            SetMode(item, model);
+            SetModel(item, model);
         }
         public TableHeadModel(TableHeadItem head, HeadTreeItem item, TreeModelItem model)
         {
             TableHead = head;
-            SetMode(item, model);
+            SetModel(item, model);
         }
 
         public TableHeadItem TableHead { get; set; }
         public TreeModelItem TreeModel { set; get; }
         public TableHeadModel Next { get; set; }
 
-        private void SetMode(HeadTreeItem item, TreeModelItem model)
+        private void SetModel(HeadTreeItem item, TreeModelItem model)
         {
             if (item == null || model == null)
             {

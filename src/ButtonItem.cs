@@ -113,9 +113,9 @@ namespace fpTree
              }
          }
 
-        public int value1 { get; set; }
+        public int AnchorOffsetX { get; set; }
 
-        public int value2 { get; set; }
+        public int AnchorOffsetY { get; set; }
 
         public AnchorStyles Anchor { get; set; }
 
@@ -158,20 +158,20 @@ namespace fpTree
             switch (Anchor)
             {
                 case AnchorStyles.LeftTop:
-                    value1 = Parent.Left - Location.X;
-                    value2 = Parent.Top - Location.Y;
+                    AnchorOffsetX = Parent.Left - Location.X;
+                    AnchorOffsetY = Parent.Top - Location.Y;
                     break;
                 case AnchorStyles.RightTop:
-                     value1 = Parent.Width - Location.X;
-                     value2 = Parent.Top - Location.Y;
+                     AnchorOffsetX = Parent.Width - Location.X;
+                     AnchorOffsetY = Parent.Top - Location.Y;
                     break;
                 case AnchorStyles.LeftBottom:
-                    value1 = Parent.Left-Location.X;
-                    value2 = Parent.Height-Location.Y;
+                    AnchorOffsetX = Parent.Left-Location.X;
+                    AnchorOffsetY = Parent.Height-Location.Y;
                     break;
                 case AnchorStyles.RightBottom:
-                    value1 = Parent.Width-Location.X;
-                    value2 = Parent.Height-Location.Y;
+                    AnchorOffsetX = Parent.Width-Location.X;
+                    AnchorOffsetY = Parent.Height-Location.Y;
                     break;
                
             }
@@ -192,13 +192,13 @@ namespace fpTree
                         SetRect(new Rectangle(Location.X,Location.Y,Size.Width,Size.Height));
                         break;
                     case AnchorStyles.RightTop:
-                        SetRect(new Rectangle(Parent.Width-value1-3,Location.Y,Size.Width,Size.Height));
+                        SetRect(new Rectangle(Parent.Width-AnchorOffsetX-3,Location.Y,Size.Width,Size.Height));
                         break;
                     case AnchorStyles.LeftBottom:
-                        SetRect(new Rectangle(Location.X,Parent.Height-value2-3,Size.Width,Size.Height));
+                        SetRect(new Rectangle(Location.X,Parent.Height-AnchorOffsetY-3,Size.Width,Size.Height));
                         break;
                     case AnchorStyles.RightBottom:
-                        SetRect(new Rectangle(Parent.Width-value1-3,Parent.Height-value2-3,Size.Width,Size.Height));
+                        SetRect(new Rectangle(Parent.Width-AnchorOffsetX-3,Parent.Height-AnchorOffsetY-3,Size.Width,Size.Height));
                         break;
                 }
 

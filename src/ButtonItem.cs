@@ -39,11 +39,11 @@ namespace fpTree
 
         public bool IsPressed { get; set; }
 
-        public new Point Location { get; set; }
+        public Point Location { get; set; }
 
         public Size Size { get; set; }
 
-        public new Rectangle Rect
+        public Rectangle Rect
         {
             get { return rect; }
             set
@@ -215,7 +215,7 @@ namespace fpTree
             var gs=g.BeginContainer();
             g.SmoothingMode = SmoothingMode.HighQuality;
             g.CompositingQuality = CompositingQuality.HighQuality;
-            g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBilinear;
+            g.InterpolationMode = InterpolationMode.HighQualityBilinear;
 
             g.IntersectClip(new Rectangle(Rect.X, Rect.Y, Rect.Width + 1, Rect.Height + 1));
             g.Clear(Color.DarkSeaGreen);
@@ -227,29 +227,29 @@ namespace fpTree
                     
                     if (IsMouseHover)
                     {
-                        brush = new System.Drawing.Drawing2D.LinearGradientBrush(Rect, ItemSelectedDark, ItemSelectedLight, 90);
+                        brush = new LinearGradientBrush(Rect, ItemSelectedDark, ItemSelectedLight, 90);
                     }
                     else
                     {
-                        brush = new System.Drawing.Drawing2D.LinearGradientBrush(Rect, ItemSelectedLight, ItemSelectedDark, 90);
+                        brush = new LinearGradientBrush(Rect, ItemSelectedLight, ItemSelectedDark, 90);
                     }
                 }
                 else
                 {
                     if (IsMouseHover)
                     {
-                        brush = new System.Drawing.Drawing2D.LinearGradientBrush(Rect, ItemHoverLight, ItemHoverDark, 90);
+                        brush = new LinearGradientBrush(Rect, ItemHoverLight, ItemHoverDark, 90);
                     }
                     else
                     {
                         if (IsPressed)
                         {
-                            brush = new System.Drawing.Drawing2D.LinearGradientBrush(
+                            brush = new LinearGradientBrush(
                            Rect, ItemSelectedLight, ItemSelectedDark, 90);
                         }
                         else
                         {
-                            brush = new System.Drawing.Drawing2D.LinearGradientBrush(
+                            brush = new LinearGradientBrush(
                                 Rect, ItemNormalLight, ItemNormalDark, 90);
                         }
 
@@ -284,9 +284,9 @@ namespace fpTree
             OnClick();
         }
 
-        protected override System.Drawing.Drawing2D.GraphicsPath CreateDrawPath()
+        protected override GraphicsPath CreateDrawPath()
         {
-            var path=new System.Drawing.Drawing2D.GraphicsPath();
+            var path=new GraphicsPath();
             path.AddRectangle(Rect);
             return path;
         }

@@ -1,5 +1,4 @@
 using System;
-using System.CodeDom;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -35,7 +34,7 @@ namespace fpTree
             Invalidate();
         }
 
-        public new Point Location { get; set; }
+        public Point Location { get; set; }
 
         public int Width { get
         {
@@ -48,7 +47,7 @@ namespace fpTree
             }
         }
 
-        public new Rectangle Rect { get; set; }
+        public Rectangle Rect { get; set; }
 
         public int ColumnHeight { get; set; }
 
@@ -119,7 +118,7 @@ namespace fpTree
             var gs = g.BeginContainer();
             g.SmoothingMode = SmoothingMode.HighQuality;
             g.CompositingQuality = CompositingQuality.HighQuality;
-            g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBilinear;
+            g.InterpolationMode = InterpolationMode.HighQualityBilinear;
             g.IntersectClip(new Rectangle(Rect.X, Rect.Y, Rect.Width + 1, Rect.Height + 1));
 
             g.Clear(Color.White);

@@ -247,8 +247,7 @@ namespace fpTree
         public TableHeadModel(TableHeadItem head, TreeModelItem model)
         {
             TableHead = head;
-            HeadTreeItem item = TableHead.first;
-            SetModel(item, model);
+            SetModel(TableHead.first, model);
         }
         public TableHeadModel(TableHeadItem head, HeadTreeItem item, TreeModelItem model)
         {

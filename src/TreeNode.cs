@@ -43,8 +43,7 @@ namespace fpTree
                 sb.Append("]");
                 sb.Append(" -> ");
                 sb.Append(this.Name);
-                string Line = sb.ToString();
-                return Line;
+                return sb.ToString();
             }
             else
             {

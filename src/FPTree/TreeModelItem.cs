@@ -287,8 +287,7 @@ namespace fpTree
             float leftX;
             if (Left != null)
             {
-                PointF location = Left.Location;
-                leftX = location.X + Left.TreeWidth + (Left.TreeWidth == Left.Width ? Distance : Left.Width + Distance - Left.TreeWidth);
+                leftX = Left.Location.X + Left.TreeWidth + (Left.TreeWidth == Left.Width ? Distance : Left.Width + Distance - Left.TreeWidth);
             }
             else
             {
@@ -319,8 +318,7 @@ namespace fpTree
             {
                 if (Left != null)
                 {
-                    PointF point = _left.Location;
-                    if (point.X + _left.Width + Distance > Items[0].Location.X)
+                    if (_left.Location.X + _left.Width + Distance > Items[0].Location.X)
                     {
                         _centerOffset = Left.Location.X + Left.Width + Distance - Location.X;
                     }
@@ -340,8 +338,7 @@ namespace fpTree
                 itemTreeWidth = 0;
                 if (Items.Count > 1)
                 {
-                    PointF location = Items[Items.Count - 1].Location;
-                    itemTreeWidth = location.X - Items[0].Location.X + Width;
+                    itemTreeWidth = Items[Items.Count - 1].Location.X - Items[0].Location.X + Width;
                 }
                 //修正浮点运算产生的误差  
                 if (Math.Abs(itemTreeWidth - 0f) < 0.05)
@@ -360,8 +357,7 @@ namespace fpTree
             CalculateItemCenter();
             if (Right != null)
             {
-                PointF location = Right.Location;
-                if (location.X < Location.X + Width + Distance)
+                if (Right.Location.X < Location.X + Width + Distance)
                 {
                     Right.SetAdjustOffset();
                 }
